@@ -46,6 +46,18 @@ namespace MinoTia.EVS.CTSEdit
     }
 
     [DataContract]
+    public class UnexpectedError
+    {
+        public UnexpectedError(string message)
+        {
+            Message = message;
+        }
+
+        [DataMember]
+        public string Message { get; set; }
+    }
+
+    [DataContract]
     public class UnexpectedCorrespondenceBetweenValue
     {
     }

@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.ServiceModel;
+using System.Threading;
+
+namespace MinoTia.EVS.CTSEdit
+{
+    public static class Program
+    {
+        public static void Main()
+        {
+            foreach (ServiceHost host in Open(ConfigurationManager.AppSettings["BaseAddress"]))
+                Console.WriteLine(host.BaseAddresses[0]);
+            Thread.Sleep(Timeout.Infinite);
+        }
+
+        // One host a service, each at the base address followed by its endpoint name.
+        public static List<ServiceHost> Open(string baseAddress)
+        {
+            var hosts = new List<ServiceHost>
+            {
+                Host(typeof(EditVocabularyDomain), typeof(IEditVocabularyDomain), baseAddress + "VocabularyDomain"),
+            };
+            return hosts;
+        }
+
+        static ServiceHost Host(Type service, Type contract, string address)
+        {
+            var host = new ServiceHost(service, new Uri(address));
+            host.AddServiceEndpoint(contract, new BasicHttpBinding(), "");
+            host.Open();
+            return host;
+        }
+    }
+}
