@@ -18,11 +18,12 @@ namespace MinoTia.EVS.CTSEdit
         // One host a service, each at the base address followed by its endpoint name.
         public static List<ServiceHost> Open(string baseAddress)
         {
-            var hosts = new List<ServiceHost>
+            return new List<ServiceHost>
             {
+                Host(typeof(CTSEditCodeSystem), typeof(ICTSEditCodeSytem), baseAddress + "CodeSystem"),
+                Host(typeof(CTSEditAssociation), typeof(ICTSEditAssociation), baseAddress + "Association"),
                 Host(typeof(EditVocabularyDomain), typeof(IEditVocabularyDomain), baseAddress + "VocabularyDomain"),
             };
-            return hosts;
         }
 
         static ServiceHost Host(Type service, Type contract, string address)

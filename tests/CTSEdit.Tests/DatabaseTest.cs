@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.ServiceModel;
 using MinoTia.EVS.CTSEdit;
+using MinoTia.EVS.CTSVAPI;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -37,6 +38,25 @@ namespace MinoTia.EVS.CTSEdit.Tests
         protected static List<T> ListOf<T>(params T[] items)
         {
             return new List<T>(items);
+        }
+
+        protected static CodeSystemInfo CodeSystem(string id, params string[] relations)
+        {
+            return new CodeSystemInfo
+            {
+                codeSystem = new CodeSystemIdAndVersions { codeSystem_id = id, codeSystem_name = "cs" + id, codeSystem_versions = ListOf("1") },
+                supportedLanguages = ListOf("en", "fr"), supportedMimeTypes = ListOf("text/plain"), supportedProperties = ListOf("definition"),
+                supportedRelations = ListOf(relations)
+            };
+        }
+
+        protected static AssociationFullDescription Association(string codeSystemId, string relation, bool transitive)
+        {
+            return new AssociationFullDescription
+            {
+                association = new Association { CodeSystemID = codeSystemId, RelationShipCode = relation },
+                attributes = new AssociationAttribute { IsTransitive = transitive, ReverseRelationShipCode = "" }
+            };
         }
 
         protected static ExceptionType Fault(Action call)
