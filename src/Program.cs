@@ -21,6 +21,7 @@ namespace MinoTia.EVS.CTSEdit
             return new List<ServiceHost>
             {
                 Host(typeof(CTSEditCodeSystem), typeof(ICTSEditCodeSytem), baseAddress + "CodeSystem"),
+                Host(typeof(CTSEditConcept), typeof(ICTSEditConcept), baseAddress + "Concept"),
                 Host(typeof(CTSEditAssociation), typeof(ICTSEditAssociation), baseAddress + "Association"),
                 Host(typeof(EditVocabularyDomain), typeof(IEditVocabularyDomain), baseAddress + "VocabularyDomain"),
             };

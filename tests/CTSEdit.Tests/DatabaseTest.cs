@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.ServiceModel;
 using MinoTia.EVS.CTSEdit;
 using MinoTia.EVS.CTSVAPI;
@@ -57,6 +58,25 @@ namespace MinoTia.EVS.CTSEdit.Tests
                 association = new Association { CodeSystemID = codeSystemId, RelationShipCode = relation },
                 attributes = new AssociationAttribute { IsTransitive = transitive, ReverseRelationShipCode = "" }
             };
+        }
+
+        protected static ConceptId Id(string code)
+        {
+            return new ConceptId { codeSystem_id = "2.16.1", concept_code = code };
+        }
+
+        protected static CompleteCodedConceptDescription Concept(string code, string relation = null, string target = null)
+        {
+            return new CompleteCodedConceptDescription { concept_id = Id(code), conceptStatus_code = "active",
+                sourceFor = relation == null ? null : ListOf(new ConceptRelationship { relationship_code = relation, targetConcept_id = Id(target) }) };
+        }
+
+        // The code system 2.16.1, whose relation isA is transitive and partOf is not, with these concepts.
+        protected static void Terminology(params CompleteCodedConceptDescription[] concepts)
+        {
+            new CTSEditCodeSystem().InsertCodeSystemOrAttribute(ListOf(CodeSystem("2.16.1", "isA", "partOf")), ListOf(true));
+            new CTSEditAssociation().InsertAssociation(ListOf(Association("2.16.1", "isA", true), Association("2.16.1", "partOf", false)));
+            new CTSEditConcept().InsertConceptOrAttribute(ListOf(concepts), concepts.Select(concept => true).ToList());
         }
 
         protected static ExceptionType Fault(Action call)

@@ -13,7 +13,7 @@ namespace MinoTia.EVS.CTSEdit
                 {
                     Association association = description.association;
                     Require(CodeSystemStored(association.CodeSystemID), ExceptionType.InvalidCodeSystem_ID);
-                    Require(Attribute("cs_attribute", association.CodeSystemID, CodeSystemAttribute.relation, association.RelationShipCode),
+                    Require(Attribute(association.CodeSystemID, CodeSystemAttribute.relation, association.RelationShipCode),
                         ExceptionType.NoRelationForCodingSchemeHasBeenDefined);
                     Exec("INSERT INTO association VALUES (@0, @1, @2, @3, @4)", association.CodeSystemID, association.RelationShipCode,
                         description.attributes.IsTransitive, description.attributes.IsSymetric, description.attributes.ReverseRelationShipCode);

@@ -58,8 +58,8 @@ namespace MinoTia.EVS.CTSEdit
                     Require(CodeSystemStored(codeSystemID[i]), ExceptionType.InvalidCodeSystem_ID);
                     for (int j = 0; j < attribute[i].Count; j++)
                     {
-                        Require(Attribute("cs_attribute", codeSystemID[i], attribute[i][j], attributeOldValue[i][j])
-                            && !Attribute("cs_attribute_use", codeSystemID[i], attribute[i][j], attributeOldValue[i][j]), ExceptionType.UpdateCodingSchemeAttributesFailed);
+                        Require(Attribute(codeSystemID[i], attribute[i][j], attributeOldValue[i][j])
+                            && !Attribute(codeSystemID[i], attribute[i][j], attributeOldValue[i][j], "cs_attribute_use"), ExceptionType.UpdateCodingSchemeAttributesFailed);
                         Exec("DELETE FROM cs_attribute WHERE cs_id = @0 AND kind = @1 AND value = @2", codeSystemID[i], (int)attribute[i][j], attributeOldValue[i][j]);
                         AddAttribute(codeSystemID[i], attribute[i][j], attributeNewValue[i][j]);
                     }
@@ -87,7 +87,7 @@ namespace MinoTia.EVS.CTSEdit
                     PairInner(attribute[i], attributeValue[i]);
                     for (int j = 0; j < attribute[i].Count; j++)
                     {
-                        Require(!Attribute("cs_attribute_use", codeSystemID[i], attribute[i][j], attributeValue[i][j]), attribute[i][j] == CodeSystemAttribute.relation
+                        Require(!Attribute(codeSystemID[i], attribute[i][j], attributeValue[i][j], "cs_attribute_use"), attribute[i][j] == CodeSystemAttribute.relation
                             ? ExceptionType.CodingSchemeRelationCannotBeDeleted : ExceptionType.CodingSchemeAttributeCannotBeDeleted);
                         Require(Exec("DELETE FROM cs_attribute WHERE cs_id = @0 AND kind = @1 AND value = @2", codeSystemID[i], (int)attribute[i][j],
                             attributeValue[i][j]) == 1, ExceptionType.CodingSchemeAttributeCannotBeDeleted);
@@ -98,7 +98,7 @@ namespace MinoTia.EVS.CTSEdit
 
         void AddAttribute(string codeSystemId, CodeSystemAttribute kind, string value)
         {
-            Require(!Attribute("cs_attribute", codeSystemId, kind, value), ExceptionType.DuplicateCodingSchemeAttribute);
+            Require(!Attribute(codeSystemId, kind, value), ExceptionType.DuplicateCodingSchemeAttribute);
             Exec("INSERT INTO cs_attribute VALUES (@0, @1, @2)", codeSystemId, (int)kind, value);
         }
 

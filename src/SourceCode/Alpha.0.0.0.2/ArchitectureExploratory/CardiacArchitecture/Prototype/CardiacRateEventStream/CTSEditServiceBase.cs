@@ -126,7 +126,7 @@ namespace MinoTia.EVS.CTSEdit
         }
 
         // table: cs_attribute (what the code system has) or cs_attribute_use (what its concepts and associations use).
-        protected bool Attribute(string table, string codeSystemId, CodeSystemAttribute kind, string value)
+        protected bool Attribute(string codeSystemId, CodeSystemAttribute kind, string value, string table = "cs_attribute")
         {
             return Exists("SELECT 1 FROM " + table + " WHERE cs_id = @0 AND kind = @1 AND value = @2", codeSystemId, (int)kind, value);
         }
