@@ -23,6 +23,8 @@ namespace MinoTia.EVS.CTSEdit
                 Host(typeof(CTSEditCodeSystem), typeof(ICTSEditCodeSytem), baseAddress + "CodeSystem"),
                 Host(typeof(CTSEditConcept), typeof(ICTSEditConcept), baseAddress + "Concept"),
                 Host(typeof(CTSEditAssociation), typeof(ICTSEditAssociation), baseAddress + "Association"),
+                Host(typeof(CTSMapping), typeof(ICTSMapping), baseAddress + "Mapping"),
+                Host(typeof(EditValueSet), typeof(IEditValueSet), baseAddress + "ValueSet"),
                 Host(typeof(EditVocabularyDomain), typeof(IEditVocabularyDomain), baseAddress + "VocabularyDomain"),
             };
         }

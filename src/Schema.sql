@@ -1,34 +1,34 @@
-CREATE TABLE IF NOT EXISTS code_system(id TEXT PRIMARY KEY, name TEXT, full_name TEXT, description TEXT);
-CREATE TABLE IF NOT EXISTS code_system_version(cs_id TEXT REFERENCES code_system ON DELETE CASCADE, version TEXT);
-CREATE TABLE IF NOT EXISTS cs_attribute(cs_id TEXT REFERENCES code_system ON DELETE CASCADE, kind INTEGER, value TEXT,
+CREATE TABLE IF NOT EXISTS code_system(id PRIMARY KEY, name, full_name, description);
+CREATE TABLE IF NOT EXISTS code_system_version(cs_id REFERENCES code_system ON DELETE CASCADE, version);
+CREATE TABLE IF NOT EXISTS cs_attribute(cs_id REFERENCES code_system ON DELETE CASCADE, kind INTEGER, value,
   PRIMARY KEY(cs_id, kind, value));
-CREATE TABLE IF NOT EXISTS association(cs_id TEXT REFERENCES code_system ON DELETE CASCADE, relation_code TEXT,
-  is_transitive TEXT, is_symetric TEXT, reverse_code TEXT, PRIMARY KEY(cs_id, relation_code));
-CREATE TABLE IF NOT EXISTS concept(cs_id TEXT REFERENCES code_system ON DELETE CASCADE, code TEXT, status TEXT,
+CREATE TABLE IF NOT EXISTS association(cs_id REFERENCES code_system ON DELETE CASCADE, relation_code,
+  is_transitive, is_symetric, reverse_code, PRIMARY KEY(cs_id, relation_code));
+CREATE TABLE IF NOT EXISTS concept(cs_id REFERENCES code_system ON DELETE CASCADE, code, status,
   PRIMARY KEY(cs_id, code));
-CREATE TABLE IF NOT EXISTS concept_property(cs_id TEXT, code TEXT, property_code TEXT, value TEXT, language TEXT, mime_type TEXT,
+CREATE TABLE IF NOT EXISTS concept_property(cs_id, code, property_code, value, language, mime_type,
   FOREIGN KEY(cs_id, code) REFERENCES concept ON DELETE CASCADE);
-CREATE TABLE IF NOT EXISTS concept_designation(cs_id TEXT, code TEXT, designation TEXT, language TEXT, preferred INTEGER,
+CREATE TABLE IF NOT EXISTS concept_designation(cs_id, code, designation, language, preferred INTEGER,
   FOREIGN KEY(cs_id, code) REFERENCES concept ON DELETE CASCADE);
-CREATE TABLE IF NOT EXISTS concept_relationship(source_cs TEXT, source_code TEXT, relation_code TEXT, target_cs TEXT, target_code TEXT,
+CREATE TABLE IF NOT EXISTS concept_relationship(source_cs, source_code, relation_code, target_cs, target_code,
   FOREIGN KEY(source_cs, source_code) REFERENCES concept ON DELETE CASCADE,
   FOREIGN KEY(target_cs, target_code) REFERENCES concept ON DELETE CASCADE,
   FOREIGN KEY(source_cs, relation_code) REFERENCES association);
-CREATE TABLE IF NOT EXISTS map(name TEXT PRIMARY KEY, source_cs TEXT REFERENCES code_system, source_version TEXT,
-  target_cs TEXT REFERENCES code_system, target_version TEXT, description TEXT);
-CREATE TABLE IF NOT EXISTS map_entry(map_name TEXT REFERENCES map ON UPDATE CASCADE ON DELETE CASCADE, source_code TEXT,
-  target_code TEXT, quality TEXT, PRIMARY KEY(map_name, source_code, target_code));
-CREATE TABLE IF NOT EXISTS value_set(id TEXT PRIMARY KEY, name TEXT, based_on_cs TEXT REFERENCES code_system,
-  all_codes INTEGER, defining_expression TEXT, description TEXT);
-CREATE TABLE IF NOT EXISTS vs_code_ref(vs_id TEXT REFERENCES value_set ON DELETE CASCADE, cs_id TEXT, code TEXT, is_head INTEGER,
+CREATE TABLE IF NOT EXISTS map(name PRIMARY KEY, source_cs REFERENCES code_system, source_version,
+  target_cs REFERENCES code_system, target_version, description);
+CREATE TABLE IF NOT EXISTS map_entry(map_name REFERENCES map ON UPDATE CASCADE ON DELETE CASCADE, source_code,
+  target_code, quality, PRIMARY KEY(map_name, source_code, target_code));
+CREATE TABLE IF NOT EXISTS value_set(id PRIMARY KEY, name, based_on_cs REFERENCES code_system,
+  all_codes INTEGER, defining_expression, description);
+CREATE TABLE IF NOT EXISTS vs_code_ref(vs_id REFERENCES value_set ON DELETE CASCADE, cs_id, code, is_head INTEGER,
   PRIMARY KEY(vs_id, cs_id, code), FOREIGN KEY(cs_id, code) REFERENCES concept ON DELETE CASCADE);
-CREATE TABLE IF NOT EXISTS vs_vs_ref(vs_id TEXT REFERENCES value_set ON DELETE CASCADE,
-  ref_id TEXT REFERENCES value_set ON DELETE CASCADE, PRIMARY KEY(vs_id, ref_id));
-CREATE TABLE IF NOT EXISTS vs_expansion(vs_id TEXT REFERENCES value_set ON DELETE CASCADE, cs_id TEXT, code TEXT);
-CREATE TABLE IF NOT EXISTS vocabulary_domain(name TEXT PRIMARY KEY, description TEXT,
-  restricts_domain TEXT REFERENCES vocabulary_domain);
-CREATE TABLE IF NOT EXISTS domain_value_set(domain TEXT REFERENCES vocabulary_domain ON DELETE CASCADE, context TEXT,
-  vs_id TEXT REFERENCES value_set ON DELETE CASCADE, PRIMARY KEY(domain, context));
+CREATE TABLE IF NOT EXISTS vs_vs_ref(vs_id REFERENCES value_set ON DELETE CASCADE,
+  ref_id REFERENCES value_set ON DELETE CASCADE, PRIMARY KEY(vs_id, ref_id));
+CREATE TABLE IF NOT EXISTS vs_expansion(vs_id REFERENCES value_set ON DELETE CASCADE, cs_id, code);
+CREATE TABLE IF NOT EXISTS vocabulary_domain(name PRIMARY KEY, description,
+  restricts_domain REFERENCES vocabulary_domain);
+CREATE TABLE IF NOT EXISTS domain_value_set(domain REFERENCES vocabulary_domain ON DELETE CASCADE, context,
+  vs_id REFERENCES value_set ON DELETE CASCADE, PRIMARY KEY(domain, context));
 -- every attribute value (kind as in CodeSystemAttribute) that a concept or an association uses
 CREATE VIEW IF NOT EXISTS cs_attribute_use(cs_id, kind, value) AS
   SELECT cs_id, 0, language FROM concept_designation

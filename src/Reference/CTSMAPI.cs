@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 namespace MinoTia.EVS.CTSMAPI
 {
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSMAPI", TypeName = "ValueSetDescriptor")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSMAPI")]
     public class ValueSetDescriptor
     {
         public string valueSet_id;
@@ -14,7 +14,7 @@ namespace MinoTia.EVS.CTSMAPI
     }
 
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSMAPI", TypeName = "ValueSetCodeReference")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSMAPI")]
     public class ValueSetCodeReference
     {
         public string codeSystem_id;
@@ -22,16 +22,15 @@ namespace MinoTia.EVS.CTSMAPI
         public string concept_code;
     }
 
-    // A value set that another value set includes.
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSMAPI", TypeName = "ValueSetConstructor")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSMAPI")]
     public class ValueSetConstructor
     {
         public string valueSet_id;
     }
 
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSMAPI", TypeName = "MapInfo")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSMAPI")]
     public class MapInfo
     {
         public string mapName;
@@ -48,7 +47,7 @@ namespace MinoTia.EVS.CTSMAPI
     }
 
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSMAPI", TypeName = "MapEntryKey")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSMAPI")]
     public class MapEntryKey
     {
         public string mapName;
@@ -59,20 +58,20 @@ namespace MinoTia.EVS.CTSMAPI
     }
 
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSMAPI", TypeName = "MapEntry")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSMAPI")]
     public class MapEntry : MapEntryKey
     {
         public string mapQuality;
     }
 
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSMAPI", TypeName = "ListOfMapEntry")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSMAPI")]
     public class ListOfMapEntry : List<MapEntry>
     {
     }
 
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSMAPI", TypeName = "ListOfmapEntryKey")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSMAPI")]
     public class ListOfmapEntryKey : List<MapEntryKey>
     {
     }

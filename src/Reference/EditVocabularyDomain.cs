@@ -8,10 +8,9 @@ namespace MinoTia.EVS.CTSEdit
         {
             Run(ExceptionType.InvalidVocabularyDomain, () =>
             {
-                Need("vocabularyDomain,description,restrictsDomain", vocabularyDomain, description, restrictsDomain);
+                Need(vocabularyDomain, description, restrictsDomain);
                 for (int i = 0; i < vocabularyDomain.Count; i++)
                 {
-                    // a stored name, or a restricted domain that names none, the database refuses
                     Require(!string.IsNullOrEmpty(vocabularyDomain[i]), ExceptionType.InvalidVocabularyDomain);
                     Exec("INSERT INTO vocabulary_domain VALUES (@0, @1, NULLIF(@2, ''))", vocabularyDomain[i], description[i], restrictsDomain[i]);
                 }
@@ -22,10 +21,9 @@ namespace MinoTia.EVS.CTSEdit
         {
             Run(null, () =>
             {
-                Need("vocabularyDomain,descriptionNew,restrictsDomainNew", vocabularyDomain, descriptionNew, restrictsDomainNew);
+                Need(vocabularyDomain, descriptionNew, restrictsDomainNew);
                 for (int i = 0; i < vocabularyDomain.Count; i++)
-                    Require(Exec("UPDATE vocabulary_domain SET description = @1, restricts_domain = NULLIF(@2, '') WHERE name = @0",
-                        vocabularyDomain[i], descriptionNew[i], restrictsDomainNew[i]) == 1);
+                    Require(Exec("UPDATE vocabulary_domain SET description = @1, restricts_domain = NULLIF(@2, '') WHERE name = @0", vocabularyDomain[i], descriptionNew[i], restrictsDomainNew[i]) == 1);
             });
         }
 
@@ -33,7 +31,6 @@ namespace MinoTia.EVS.CTSEdit
         {
             Run(null, () =>
             {
-                Need("vocabularyDomain", vocabularyDomain);
                 foreach (string domain in vocabularyDomain)
                     Require(Exec("DELETE FROM vocabulary_domain WHERE name = @0", domain) == 1);
             });

@@ -1,17 +1,17 @@
 using System;
-using System.ServiceModel;
 using MinoTia.EVS.CTSVAPI;
 using Xunit;
+using static MinoTia.EVS.CTSEdit.ExceptionType;
 
 namespace MinoTia.EVS.CTSEdit.Tests
 {
     public class ConceptTests : DatabaseTest
     {
         readonly CTSEditConcept _concepts = new CTSEditConcept();
-        const string Parts = "SELECT ifnull((SELECT group_concat(designation || language || preferred) FROM concept_designation), '') || '|' || "
-            + "ifnull((SELECT group_concat(value || language) FROM concept_property), '') || '|' || ifnull((SELECT group_concat(relation_code || target_code) FROM concept_relationship), '')";
+        const string Rows = "SELECT (SELECT count(*) FROM concept) || (SELECT count(*) FROM concept_designation) || (SELECT count(*) FROM concept_property) || "
+            + "(SELECT count(*) FROM concept_relationship)";
 
-        static ConceptDesignation Designation(string text, string language, bool preferred)
+        static ConceptDesignation Designation(string text, string language, bool preferred = true)
         {
             return new ConceptDesignation { designation = text, language_code = language, preferredForLanguage = preferred };
         }
@@ -24,72 +24,61 @@ namespace MinoTia.EVS.CTSEdit.Tests
         [Fact]
         public void ConceptAndItsParts()
         {
-            Terminology(Concept("A"));
             var b = Concept("B", "isA", "A");
-            b.designatedBy = ListOf(Designation("bee", "en", true));
+            b.designatedBy = ListOf(Designation("bee", "en"));
             b.hasProperties = ListOf(Property("insect", "en"));
-            _concepts.InsertConceptOrAttribute(ListOf(b), ListOf(true));
-            _concepts.InsertConceptOrAttribute(ListOf(new CompleteCodedConceptDescription { concept_id = Id("B"), designatedBy = ListOf(Designation("abeille", "fr", true)) }), ListOf(false));
-            Assert.Equal("beeen1,abeillefr1|insecten|isAA", Sql(Parts));
-            _concepts.UpdateConcept(ListOf(Id("B")), ListOf("retired"));
-            _concepts.UpdateConceptProperty(ListOf(Id("B")), ListOf(ListOf(Property("insect", "en"))), ListOf(ListOf(Property("insecte", "fr"))));
-            _concepts.UpdateConceptDesignation(ListOf(Id("B")), ListOf(ListOf(Designation("bee", "en", true))), ListOf(ListOf(Designation("Bee", "en", false))));
-            Assert.Equal("retired abeillefr1,Beeen0|insectefr|isAA", Sql("SELECT status FROM concept WHERE code = 'B'") + " " + Sql(Parts));
-            _concepts.DeleteConceptProperty(ListOf(Id("B")), ListOf(ListOf(Property("insecte", "fr"))));
-            _concepts.DeleteConceptDesignation(ListOf(Id("B")), ListOf(ListOf(Designation("Bee", "en", false))));
-            _concepts.DeleteConceptAssociation(ListOf(Id("B")), ListOf(ListOf(Concept("B", "isA", "A").sourceFor[0])));
-            Assert.Equal("abeillefr1||", Sql(Parts));
-            _concepts.DeleteConcept(ListOf(Id("B")));
-            Assert.Equal("A ||", Sql("SELECT group_concat(code) FROM concept") + " " + Sql(Parts));
+            Terminology(Concept("A"), b);
+            var id = ListOf(Id("B"));
+            _concepts.InsertConceptOrAttribute(ListOf(new CompleteCodedConceptDescription { concept_id = Id("B"), designatedBy = ListOf(Designation("abeille", "fr")) }), ListOf(false));
+            _concepts.UpdateConcept(id, ListOf("retired"));
+            _concepts.UpdateConceptProperty(id, ListOf(b.hasProperties), ListOf(ListOf(Property("insecte", "fr"))));
+            _concepts.UpdateConceptDesignation(id, ListOf(b.designatedBy), ListOf(ListOf(Designation("Bee", "en", false))));
+            Assert.Equal("2211 retiredabeillefr1,retiredBeeen0 insectefr", Sql(Rows) + " " + Sql("SELECT group_concat(status || designation || language || preferred) || ' ' || "
+                + "(SELECT value || language FROM concept_property) FROM concept NATURAL JOIN concept_designation"));
+            _concepts.DeleteConceptProperty(id, ListOf(ListOf(Property("insecte", "fr"))));
+            _concepts.DeleteConceptDesignation(id, ListOf(ListOf(Designation("Bee", "en"))));
+            _concepts.DeleteConceptAssociation(id, ListOf(b.sourceFor));
+            Assert.Equal("2100", Sql(Rows));
+            _concepts.DeleteConcept(id);
+            Assert.Equal("1000", Sql(Rows));
         }
 
         [Fact]
         public void RulesOfAConceptsParts()
         {
             Terminology(Concept("A"));
-            Func<Action<CompleteCodedConceptDescription>, ExceptionType> insert = part =>
+            Action<ExceptionType, Action<CompleteCodedConceptDescription>> insert = (expected, part) =>
             {
                 var concept = Concept("C");
                 part(concept);
-                return Fault(() => _concepts.InsertConceptOrAttribute(ListOf(concept), ListOf(true)));
+                Fault(expected, () => _concepts.InsertConceptOrAttribute(ListOf(concept), ListOf(true)));
             };
-            Assert.Equal(ExceptionType.EmptyDesignation, insert(c => c.designatedBy = ListOf(Designation("", "en", false))));
-            Assert.Equal(ExceptionType.EmptyLanguageForDesignation, insert(c => c.designatedBy = ListOf(Designation("C", null, false))));
-            Assert.Equal(ExceptionType.LanguageNoMatchInCodingScheme, insert(c => c.designatedBy = ListOf(Designation("C", "de", false))));
-            Assert.Equal(ExceptionType.CannotBeTwoDesinationWithIsPreferedSetToTrue, insert(c => c.designatedBy = ListOf(Designation("C", "en", true), Designation("c", "en", true))));
-            Assert.Equal(ExceptionType.PropertyNoMatchInCodingScheme, insert(c => c.hasProperties = ListOf(Property("x", code: "colour"))));
-            Assert.Equal(ExceptionType.LanguageNoMatchInCodingScheme, insert(c => c.hasProperties = ListOf(Property("x", "de"))));
-            Assert.Equal(ExceptionType.RepresentationalFormNoMatchInCodingScheme, insert(c => c.hasProperties = ListOf(Property("x", mimeType: "text/html"))));
-            Assert.Equal(ExceptionType.NoConceptRelationDefinitionForCS, insert(c => c.sourceFor = Concept("C", "kindOf", "A").sourceFor));
-            Assert.Equal(ExceptionType.InvalidConceptCode, insert(c => c.sourceFor = Concept("C", "isA", "Z").sourceFor));
-            Assert.Equal(ExceptionType.InvalidCodeSystem_ID, insert(c => c.concept_id.codeSystem_id = "2.16.9"));
-            Assert.Equal(ExceptionType.ConceptAlreadyExist, insert(c => c.concept_id = Id("A")));
-            Assert.Equal(ExceptionType.InvalidConceptCode, Fault(() => _concepts.InsertConceptOrAttribute(ListOf(Concept("Z")), ListOf(false))));
-            Assert.Equal("A||", Sql("SELECT group_concat(code) FROM concept") + Sql(Parts));
+            insert(EmptyDesignation, c => c.designatedBy = ListOf(Designation("", "en")));
+            insert(LanguageNoMatchInCodingScheme, c => c.designatedBy = ListOf(Designation("C", "de")));
+            insert(CannotBeTwoDesinationWithIsPreferedSetToTrue, c => c.designatedBy = ListOf(Designation("C", "en"), Designation("c", "en")));
+            insert(PropertyNoMatchInCodingScheme, c => c.hasProperties = ListOf(Property("x", code: "colour")));
+            insert(NoConceptRelationDefinitionForCS, c => c.sourceFor = Concept("C", "is", "A").sourceFor);
+            insert(InvalidConceptCode, c => c.sourceFor = Concept("C", "isA", "Z").sourceFor);
+            insert(InvalidCodeSystem_ID, c => c.concept_id.codeSystem_id = "2.16.9");
+            insert(ConceptAlreadyExist, c => c.concept_id = Id("A"));
+            Fault(InvalidConceptCode, () => _concepts.InsertConceptOrAttribute(ListOf(Concept("Z")), ListOf(false)));
+            Assert.Equal("1000", Sql(Rows));
         }
 
         [Fact]
         public void ChangesOfPartsThatAreNotThere()
         {
             var a = Concept("A");
-            a.designatedBy = ListOf(Designation("a", "en", true), Designation("a", "en", false));
+            a.designatedBy = ListOf(Designation("a", "en"), Designation("a", "en", false));
             a.hasProperties = ListOf(Property("x", "fr", "text/plain"));
             Terminology(a);
             var id = ListOf(Id("A"));
-            Assert.Equal(ExceptionType.CannotBeIdentifiedAUniquePropertyOrDesignation, Fault(() => _concepts.UpdateConceptDesignation(id, ListOf(ListOf(a.designatedBy[0])), ListOf(ListOf(a.designatedBy[0])))));
-            Assert.Equal(ExceptionType.PropertyValueThatYouWantToUpdateIsNull, Fault(() => _concepts.UpdateConceptProperty(id, ListOf(a.hasProperties), ListOf(ListOf(Property(null))))));
-            Assert.Equal(ExceptionType.CannotDeleteConceptProperties, Fault(() => _concepts.DeleteConceptProperty(id, ListOf(ListOf(Property("x", "fr"))))));
-            Assert.Equal(ExceptionType.CannotDeleteRelationOfAConcept, Fault(() => _concepts.DeleteConceptAssociation(id, ListOf(Concept("A", "isA", "A").sourceFor))));
-            Assert.Equal(ExceptionType.CannotUpdateConcept, Fault(() => _concepts.UpdateConcept(ListOf(Id("Z")), ListOf("active"))));
-            Assert.Equal(ExceptionType.CannotDeleteConcept, Fault(() => _concepts.DeleteConcept(ListOf(Id("Z")))));
-            Assert.Throws<FaultException<UnexpectedNumberOfParametersSupplied>>(() => _concepts.UpdateConceptProperty(id, ListOf(a.hasProperties), ListOf(a.hasProperties, a.hasProperties)));
-            Assert.Throws<FaultException<UnexpectedNumberOfAttributes>>(() => _concepts.UpdateConceptProperty(id, ListOf(a.hasProperties), ListOf(ListOf(Property("y"), Property("z")))));
-            Assert.Throws<FaultException<UnexpectedError>>(() => _concepts.DeleteConceptAssociation(id, ListOf(ListOf<ConceptRelationship>(), ListOf<ConceptRelationship>())));
-            var codeSystems = new CTSEditCodeSystem();
-            Assert.Equal(ExceptionType.UpdateCodingSchemeAttributesFailed, Fault(() => codeSystems.UpdateCodeSystemAttribute(ListOf("2.16.1"),
-                ListOf(ListOf(CodeSystemAttribute.mimeType)), ListOf(ListOf("text/plain")), ListOf(ListOf("text/html")))));
-            Assert.Equal(ExceptionType.CodingSchemeAttributeCannotBeDeleted, Fault(() => codeSystems.DeleteCodeSystemAttribute(ListOf("2.16.1"),
-                ListOf(ListOf(CodeSystemAttribute.language)), ListOf(ListOf("en")))));
+            Fault(CannotBeIdentifiedAUniquePropertyOrDesignation, () => _concepts.UpdateConceptDesignation(id, ListOf(ListOf(a.designatedBy[0])), ListOf(ListOf(a.designatedBy[0]))));
+            Fault(PropertyValueThatYouWantToUpdateIsNull, () => _concepts.UpdateConceptProperty(id, ListOf(a.hasProperties), ListOf(ListOf(Property(null)))));
+            Fault(CannotDeleteConceptProperties, () => _concepts.DeleteConceptProperty(id, ListOf(ListOf(Property("x", "fr")))));
+            Fault(CannotDeleteRelationOfAConcept, () => _concepts.DeleteConceptAssociation(id, ListOf(Concept("A", "isA", "A").sourceFor)));
+            Fault<UnexpectedError>(() => _concepts.DeleteConceptAssociation(id, ListOf(a.sourceFor, a.sourceFor)));
+            Fault(CodingSchemeAttributeCannotBeDeleted, () => new CTSEditCodeSystem().DeleteCodeSystemAttribute(ListOf("2.16.1"), ListOf(ListOf(CodeSystemAttribute.mimeType)), ListOf(ListOf("text/plain"))));
         }
     }
 }

@@ -12,7 +12,6 @@ using Xunit;
 
 namespace MinoTia.EVS.CTSEdit.Tests
 {
-    // Each test works on a fresh temporary database file.
     public abstract class DatabaseTest : IDisposable
     {
         readonly string _file = Path.GetTempFileName();
@@ -45,18 +44,16 @@ namespace MinoTia.EVS.CTSEdit.Tests
         {
             return new CodeSystemInfo
             {
-                codeSystem = new CodeSystemIdAndVersions { codeSystem_id = id, codeSystem_name = "cs" + id, codeSystem_versions = ListOf("1") },
-                supportedLanguages = ListOf("en", "fr"), supportedMimeTypes = ListOf("text/plain"), supportedProperties = ListOf("definition"),
-                supportedRelations = ListOf(relations)
+                codeSystem = new CodeSystemIdAndVersions { codeSystem_id = id, codeSystem_name = "n", codeSystem_versions = ListOf("1") },
+                supportedLanguages = ListOf("en", "fr"), supportedMimeTypes = ListOf("text/plain"), supportedProperties = ListOf("definition"), supportedRelations = ListOf(relations)
             };
         }
 
-        protected static AssociationFullDescription Association(string codeSystemId, string relation, bool transitive)
+        protected static AssociationFullDescription Association(string relation, bool transitive)
         {
             return new AssociationFullDescription
             {
-                association = new Association { CodeSystemID = codeSystemId, RelationShipCode = relation },
-                attributes = new AssociationAttribute { IsTransitive = transitive, ReverseRelationShipCode = "" }
+                association = new Association { CodeSystemID = "2.16.1", RelationShipCode = relation }, attributes = new AssociationAttribute { IsTransitive = transitive, ReverseRelationShipCode = "" }
             };
         }
 
@@ -75,13 +72,18 @@ namespace MinoTia.EVS.CTSEdit.Tests
         protected static void Terminology(params CompleteCodedConceptDescription[] concepts)
         {
             new CTSEditCodeSystem().InsertCodeSystemOrAttribute(ListOf(CodeSystem("2.16.1", "isA", "partOf")), ListOf(true));
-            new CTSEditAssociation().InsertAssociation(ListOf(Association("2.16.1", "isA", true), Association("2.16.1", "partOf", false)));
+            new CTSEditAssociation().InsertAssociation(ListOf(Association("isA", true), Association("partOf", false)));
             new CTSEditConcept().InsertConceptOrAttribute(ListOf(concepts), concepts.Select(concept => true).ToList());
         }
 
-        protected static ExceptionType Fault(Action call)
+        protected static void Fault(ExceptionType expected, Action call)
         {
-            return Assert.Throws<FaultException<CustomException>>(call).Detail.Type;
+            Assert.Equal(expected, Assert.Throws<FaultException<CustomException>>(call).Detail.Type);
+        }
+
+        protected static void Fault<T>(Action call)
+        {
+            Assert.Throws<FaultException<T>>(call);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using static MinoTia.EVS.CTSEdit.ExceptionType;
 
 namespace MinoTia.EVS.CTSEdit
 {
@@ -6,15 +7,14 @@ namespace MinoTia.EVS.CTSEdit
     {
         public void InsertAssociation(List<AssociationFullDescription> associationDescriptionList)
         {
-            Run(ExceptionType.AssociationCannotBeInserted, () =>
+            Run(AssociationCannotBeInserted, () =>
             {
-                Need("associationDescriptionList", associationDescriptionList);
+                Need(associationDescriptionList);
                 foreach (AssociationFullDescription description in associationDescriptionList)
                 {
                     Association association = description.association;
-                    Require(CodeSystemStored(association.CodeSystemID), ExceptionType.InvalidCodeSystem_ID);
-                    Require(Attribute(association.CodeSystemID, CodeSystemAttribute.relation, association.RelationShipCode),
-                        ExceptionType.NoRelationForCodingSchemeHasBeenDefined);
+                    Require(CodeSystemStored(association.CodeSystemID), InvalidCodeSystem_ID);
+                    Require(Attribute(association.CodeSystemID, CodeSystemAttribute.relation, association.RelationShipCode), NoRelationForCodingSchemeHasBeenDefined);
                     Exec("INSERT INTO association VALUES (@0, @1, @2, @3, @4)", association.CodeSystemID, association.RelationShipCode,
                         description.attributes.IsTransitive, description.attributes.IsSymetric, description.attributes.ReverseRelationShipCode);
                 }
@@ -23,24 +23,23 @@ namespace MinoTia.EVS.CTSEdit
 
         public void UpdateAssociation(List<AssociationFullDescription> associationList)
         {
-            Run(ExceptionType.AssociationCannotBeUpdated, () =>
+            Run(AssociationCannotBeUpdated, () =>
             {
-                Need("associationList", associationList);
+                Need(associationList);
                 foreach (AssociationFullDescription description in associationList)
                     Require(Exec("UPDATE association SET is_transitive = @2, is_symetric = @3, reverse_code = @4 WHERE cs_id = @0 AND relation_code = @1",
                         description.association.CodeSystemID, description.association.RelationShipCode, description.attributes.IsTransitive,
-                        description.attributes.IsSymetric, description.attributes.ReverseRelationShipCode) == 1, ExceptionType.AssociationCannotBeUpdated);
+                        description.attributes.IsSymetric, description.attributes.ReverseRelationShipCode) == 1, AssociationCannotBeUpdated);
             });
         }
 
         public void DeleteAssociation(List<Association> associationsList)
         {
-            Run(ExceptionType.AssociationCannotBeDeleted, () =>
+            Run(AssociationCannotBeDeleted, () =>
             {
-                Need("associationsList", associationsList);
+                Need(associationsList);
                 foreach (Association association in associationsList)
-                    Require(Exec("DELETE FROM association WHERE cs_id = @0 AND relation_code = @1", association.CodeSystemID,
-                        association.RelationShipCode) == 1, ExceptionType.InvalidAssociation);
+                    Require(Exec("DELETE FROM association WHERE cs_id = @0 AND relation_code = @1", association.CodeSystemID, association.RelationShipCode) == 1, InvalidAssociation);
             });
         }
     }

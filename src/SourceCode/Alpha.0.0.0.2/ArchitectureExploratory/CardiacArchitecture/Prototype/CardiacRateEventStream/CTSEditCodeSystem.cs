@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using MinoTia.EVS.CTSVAPI;
+using static MinoTia.EVS.CTSEdit.ExceptionType;
 
 namespace MinoTia.EVS.CTSEdit
 {
@@ -8,23 +9,22 @@ namespace MinoTia.EVS.CTSEdit
     {
         public void InsertCodeSystemOrAttribute(List<CodeSystemInfo> codeSystem, List<bool> isNew)
         {
-            Run(ExceptionType.CodingSchemeCannotBeInserted, () =>
+            Run(CodingSchemeCannotBeInserted, () =>
             {
-                Need("codeSystem,isNew", codeSystem, isNew);
+                Need(codeSystem, isNew);
                 for (int i = 0; i < codeSystem.Count; i++)
                 {
                     CodeSystemIdAndVersions cs = codeSystem[i].codeSystem;
-                    Require(Regex.IsMatch(cs.codeSystem_id ?? "", @"^\d+(\.\d+)*\z"), ExceptionType.CodingSchemeIDNotInACorrectFormat);
+                    Require(Regex.IsMatch(cs.codeSystem_id ?? "", @"^\d+(\.\d+)*\z"), CodingSchemeIDNotInACorrectFormat);
                     if (isNew[i])
                     {
-                        Require(!CodeSystemStored(cs.codeSystem_id), ExceptionType.CodingSchemeAlreadyExists);
+                        Require(!CodeSystemStored(cs.codeSystem_id), CodingSchemeAlreadyExists);
                         Exec("INSERT INTO code_system VALUES (@0, @1, @2, @3)", cs.codeSystem_id, cs.codeSystem_name, codeSystem[i].fullName, codeSystem[i].codeSystemDescription);
                         SetVersions(cs);
                     }
-                    else Require(CodeSystemStored(cs.codeSystem_id), ExceptionType.InvalidCodeSystem_ID);
+                    else Require(CodeSystemStored(cs.codeSystem_id), InvalidCodeSystem_ID);
                     // in the order of CodeSystemAttribute
-                    var attributes = new[] { codeSystem[i].supportedLanguages, codeSystem[i].supportedMimeTypes, codeSystem[i].supportedProperties,
-                        codeSystem[i].supportedRelationQualifiers, codeSystem[i].supportedRelations };
+                    var attributes = new[] { codeSystem[i].supportedLanguages, codeSystem[i].supportedMimeTypes, codeSystem[i].supportedProperties, codeSystem[i].supportedRelationQualifiers, codeSystem[i].supportedRelations };
                     for (int kind = 0; kind < attributes.Length; kind++)
                         foreach (string value in attributes[kind] ?? new List<string>())
                             AddAttribute(cs.codeSystem_id, (CodeSystemAttribute)kind, value);
@@ -34,13 +34,13 @@ namespace MinoTia.EVS.CTSEdit
 
         public void UpdateCodeSystem(List<CodeSystemIdAndVersions> codeSystem, List<string> codeSystemDescription, List<string> fullName)
         {
-            Run(ExceptionType.CannotUpdateCodingScheme, () =>
+            Run(CannotUpdateCodingScheme, () =>
             {
-                Need("codeSystem,codeSystemDescription,fullName", codeSystem, codeSystemDescription, fullName);
+                Need(codeSystem, codeSystemDescription, fullName);
                 for (int i = 0; i < codeSystem.Count; i++)
                 {
                     Require(Exec("UPDATE code_system SET name = @1, description = @2, full_name = @3 WHERE id = @0", codeSystem[i].codeSystem_id,
-                        codeSystem[i].codeSystem_name, codeSystemDescription[i], fullName[i]) == 1, ExceptionType.CannotUpdateCodingScheme);
+                        codeSystem[i].codeSystem_name, codeSystemDescription[i], fullName[i]) == 1, CannotUpdateCodingScheme);
                     Exec("DELETE FROM code_system_version WHERE cs_id = @0", codeSystem[i].codeSystem_id);
                     SetVersions(codeSystem[i]);
                 }
@@ -49,17 +49,17 @@ namespace MinoTia.EVS.CTSEdit
 
         public void UpdateCodeSystemAttribute(List<string> codeSystemID, List<List<CodeSystemAttribute>> attribute, List<List<string>> attributeOldValue, List<List<string>> attributeNewValue)
         {
-            Run(ExceptionType.UpdateCodingSchemeAttributesFailed, () =>
+            Run(UpdateCodingSchemeAttributesFailed, () =>
             {
-                Need("codeSystemID,attribute,attributeOldValue,attributeNewValue", codeSystemID, attribute, attributeOldValue, attributeNewValue);
+                Need(codeSystemID, attribute, attributeOldValue, attributeNewValue);
                 for (int i = 0; i < codeSystemID.Count; i++)
                 {
                     PairInner(attribute[i], attributeOldValue[i], attributeNewValue[i]);
-                    Require(CodeSystemStored(codeSystemID[i]), ExceptionType.InvalidCodeSystem_ID);
+                    Require(CodeSystemStored(codeSystemID[i]), InvalidCodeSystem_ID);
                     for (int j = 0; j < attribute[i].Count; j++)
                     {
                         Require(Attribute(codeSystemID[i], attribute[i][j], attributeOldValue[i][j])
-                            && !Attribute(codeSystemID[i], attribute[i][j], attributeOldValue[i][j], "cs_attribute_use"), ExceptionType.UpdateCodingSchemeAttributesFailed);
+                            && !Attribute(codeSystemID[i], attribute[i][j], attributeOldValue[i][j], "cs_attribute_use"), UpdateCodingSchemeAttributesFailed);
                         Exec("DELETE FROM cs_attribute WHERE cs_id = @0 AND kind = @1 AND value = @2", codeSystemID[i], (int)attribute[i][j], attributeOldValue[i][j]);
                         AddAttribute(codeSystemID[i], attribute[i][j], attributeNewValue[i][j]);
                     }
@@ -69,28 +69,27 @@ namespace MinoTia.EVS.CTSEdit
 
         public void DeleteCodeSystem(List<string> codeSystemID)
         {
-            Run(ExceptionType.CodingSchemeCannotBeDeleted, () =>
+            Run(CodingSchemeCannotBeDeleted, () =>
             {
-                Need("codeSystemID", codeSystemID);
+                Need(codeSystemID);
                 foreach (string id in codeSystemID)
-                    Require(Exec("DELETE FROM code_system WHERE id = @0", id) == 1, ExceptionType.CodingSchemeCannotBeDeleted);
+                    Require(Exec("DELETE FROM code_system WHERE id = @0", id) == 1, CodingSchemeCannotBeDeleted);
             });
         }
 
         public void DeleteCodeSystemAttribute(List<string> codeSystemID, List<List<CodeSystemAttribute>> attribute, List<List<string>> attributeValue)
         {
-            Run(ExceptionType.CodingSchemeAttributeCannotBeDeleted, () =>
+            Run(CodingSchemeAttributeCannotBeDeleted, () =>
             {
-                Need("codeSystemID,attribute,attributeValue", codeSystemID, attribute, attributeValue);
+                Need(codeSystemID, attribute, attributeValue);
                 for (int i = 0; i < codeSystemID.Count; i++)
                 {
                     PairInner(attribute[i], attributeValue[i]);
                     for (int j = 0; j < attribute[i].Count; j++)
                     {
                         Require(!Attribute(codeSystemID[i], attribute[i][j], attributeValue[i][j], "cs_attribute_use"), attribute[i][j] == CodeSystemAttribute.relation
-                            ? ExceptionType.CodingSchemeRelationCannotBeDeleted : ExceptionType.CodingSchemeAttributeCannotBeDeleted);
-                        Require(Exec("DELETE FROM cs_attribute WHERE cs_id = @0 AND kind = @1 AND value = @2", codeSystemID[i], (int)attribute[i][j],
-                            attributeValue[i][j]) == 1, ExceptionType.CodingSchemeAttributeCannotBeDeleted);
+                            ? CodingSchemeRelationCannotBeDeleted : CodingSchemeAttributeCannotBeDeleted);
+                        Require(Exec("DELETE FROM cs_attribute WHERE cs_id = @0 AND kind = @1 AND value = @2", codeSystemID[i], (int)attribute[i][j], attributeValue[i][j]) == 1, CodingSchemeAttributeCannotBeDeleted);
                     }
                 }
             });
@@ -98,7 +97,7 @@ namespace MinoTia.EVS.CTSEdit
 
         void AddAttribute(string codeSystemId, CodeSystemAttribute kind, string value)
         {
-            Require(!Attribute(codeSystemId, kind, value), ExceptionType.DuplicateCodingSchemeAttribute);
+            Require(!Attribute(codeSystemId, kind, value), DuplicateCodingSchemeAttribute);
             Exec("INSERT INTO cs_attribute VALUES (@0, @1, @2)", codeSystemId, (int)kind, value);
         }
 

@@ -11,31 +11,26 @@ using Mono.Data.Sqlite;
 
 namespace MinoTia.EVS.CTSEdit
 {
-    // The base class of the six services: each call runs in one transaction on the database named by the
-    // connection string "CTS", and every failure leaves it as a fault that the operation declares.
+    // Each call runs in one transaction, and every failure leaves it as a fault that the operation declares.
     public abstract class CTSEditServiceBase
     {
         public static string ConnectionString;
-        static string _schemaAppliedTo;
 
         SqliteConnection _connection;
+        MethodInfo _operation;
         List<Type> _declaredFaults;
 
         protected void Run(ExceptionType? refused, Action operation, [CallerMemberName] string name = null)
         {
-            _declaredFaults = GetType().GetInterfaces().Select(i => i.GetMethod(name)).First(m => m != null)
-                .GetCustomAttributes<FaultContractAttribute>().Select(f => f.DetailType).ToList();
+            _operation = GetType().GetInterfaces().Select(i => i.GetMethod(name)).First(m => m != null);
+            _declaredFaults = _operation.GetCustomAttributes<FaultContractAttribute>().Select(f => f.DetailType).ToList();
             string connectionString = ConnectionString ?? ConfigurationManager.ConnectionStrings["CTS"].ConnectionString;
             using (_connection = new SqliteConnection(connectionString))
             {
                 _connection.Open();
                 Exec("PRAGMA foreign_keys = ON");
-                if (_schemaAppliedTo != connectionString)
-                {
-                    using (var schema = new StreamReader(typeof(CTSEditServiceBase).Assembly.GetManifestResourceStream("Schema.sql")))
-                        Exec(schema.ReadToEnd());
-                    _schemaAppliedTo = connectionString;
-                }
+                using (var schema = new StreamReader(typeof(CTSEditServiceBase).Assembly.GetManifestResourceStream("Schema.sql")))
+                    Exec(schema.ReadToEnd());
                 using (var transaction = _connection.BeginTransaction())
                 {
                     try
@@ -43,58 +38,51 @@ namespace MinoTia.EVS.CTSEdit
                         operation();
                         transaction.Commit();
                     }
-                    catch (FaultException)
+                    catch (Exception e) when (!(e is FaultException))
                     {
-                        throw;
-                    }
-                    catch (SqliteException e) when (e.ErrorCode == SQLiteErrorCode.Constraint && refused != null)
-                    {
-                        throw new FaultException<CustomException>(new CustomException(refused.Value, e.Message));
-                    }
-                    catch (Exception e)
-                    {
-                        throw new FaultException<UnexpectedError>(new UnexpectedError(e.Message));
+                        bool isRefused = (e as SqliteException)?.ErrorCode == SQLiteErrorCode.Constraint && refused != null;
+                        throw Fault(isRefused ? new CustomException(refused.Value, e.Message) : (object)new UnexpectedError(e.Message));
                     }
                 }
             }
         }
 
-        // A null parameter, or list parameters that pair up by index but differ in count.
-        protected void Need(string names, params object[] parameters)
+        // The operation's parameters in their order: one that is null, or lists that pair up by index but differ in count.
+        protected void Need(params object[] parameters)
         {
-            string[] name = names.Split(',');
-            for (int i = 0; i < parameters.Length; i++)
+            int i = Array.IndexOf(parameters, null);
+            if (i >= 0)
             {
-                if (parameters[i] != null) continue;
-                if (_declaredFaults.Contains(typeof(NullMethodeParameterOrNoValueStored)))
-                    throw new FaultException<NullMethodeParameterOrNoValueStored>(new NullMethodeParameterOrNoValueStored(name[i]));
-                throw new FaultException<UnexpectedError>(new UnexpectedError("Parameter is null: " + name[i]));
+                string name = _operation.GetParameters()[i].Name;
+                throw Fault(_declaredFaults.Contains(typeof(NullMethodeParameterOrNoValueStored))
+                    ? new NullMethodeParameterOrNoValueStored(name) : (object)new UnexpectedError("Parameter is null: " + name));
             }
-            Pair(typeof(UnexpectedNumberOfParametersSupplied), parameters.OfType<IList>().ToArray());
+            Pair(0, parameters.OfType<IList>().ToArray());
         }
 
-        // Inner lists (List<List<...>>) that pair up by index.
         protected void PairInner(params IList[] lists)
         {
-            Pair(typeof(UnexpectedNumberOfAttributes), lists);
+            Pair(1, lists);
         }
 
-        void Pair(Type first, IList[] lists)
+        static readonly Type[] CountFaults = { typeof(UnexpectedNumberOfParametersSupplied), typeof(UnexpectedNumberOfAttributes), typeof(UnexpectedCorrespondenceBetweenValue) };
+
+        void Pair(int first, IList[] lists)
         {
-            if (lists.All(l => l.Count == lists[0].Count)) return;
-            Type[] order = { typeof(UnexpectedNumberOfParametersSupplied), typeof(UnexpectedNumberOfAttributes), typeof(UnexpectedCorrespondenceBetweenValue) };
-            Type fault = order.SkipWhile(t => t != first).FirstOrDefault(_declaredFaults.Contains);
-            if (fault == null) throw new FaultException<UnexpectedError>(new UnexpectedError("Lists of different counts"));
-            object detail = Activator.CreateInstance(fault);
-            throw (FaultException)Activator.CreateInstance(typeof(FaultException<>).MakeGenericType(fault), detail);
+            if (lists.Any(list => list.Count != lists[0].Count))
+                throw Fault(CountFaults.Skip(first).Where(_declaredFaults.Contains).Select(Activator.CreateInstance).FirstOrDefault()
+                    ?? new UnexpectedError("Lists of different counts"));
         }
 
-        // Without a type, a failed requirement is an UnexpectedError: the operation declares no CustomException for it.
+        // Without a type, a failed requirement is an UnexpectedError.
         protected static void Require(bool ok, ExceptionType? type = null)
         {
-            if (ok) return;
-            if (type == null) throw new FaultException<UnexpectedError>(new UnexpectedError("No such value stored"));
-            throw new FaultException<CustomException>(new CustomException(type.Value));
+            if (!ok) throw Fault(type == null ? new UnexpectedError("No such value stored") : (object)new CustomException(type.Value));
+        }
+
+        static FaultException Fault(object detail)
+        {
+            return (FaultException)Activator.CreateInstance(typeof(FaultException<>).MakeGenericType(detail.GetType()), detail);
         }
 
         protected int Exec(string sql, params object[] parameters)
@@ -125,15 +113,13 @@ namespace MinoTia.EVS.CTSEdit
             return Exists("SELECT 1 FROM concept WHERE cs_id = @0 AND code = @1", codeSystemId, code);
         }
 
-        // table: cs_attribute (what the code system has) or cs_attribute_use (what its concepts and associations use).
+        // table: cs_attribute (what the code system has) or cs_attribute_use (what it uses).
         protected bool Attribute(string codeSystemId, CodeSystemAttribute kind, string value, string table = "cs_attribute")
         {
             return Exists("SELECT 1 FROM " + table + " WHERE cs_id = @0 AND kind = @1 AND value = @2", codeSystemId, (int)kind, value);
         }
 
-        // Recomputes the expansion of one value set, or of all when valueSetId is null: every concept of its based-on
-        // code system when all_codes is set, each code it references and what a head code reaches through transitive
-        // associations, and the content of every value set it includes, to any depth.
+        // Recomputes the expansion of one value set, or of all when valueSetId is null.
         protected void Expand(string valueSetId)
         {
             Exec("DELETE FROM vs_expansion WHERE @0 IS NULL OR vs_id = @0", valueSetId);

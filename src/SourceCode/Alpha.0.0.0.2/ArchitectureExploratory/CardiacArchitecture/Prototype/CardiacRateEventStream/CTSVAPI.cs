@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 namespace MinoTia.EVS.CTSVAPI
 {
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSVAPI", TypeName = "ConceptId")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSVAPI")]
     public class ConceptId
     {
         public string codeSystem_id;
@@ -14,7 +14,7 @@ namespace MinoTia.EVS.CTSVAPI
     }
 
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSVAPI", TypeName = "CodeSystemIdAndVersions")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSVAPI")]
     public class CodeSystemIdAndVersions
     {
         public string codeSystem_id;
@@ -25,7 +25,7 @@ namespace MinoTia.EVS.CTSVAPI
     }
 
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSVAPI", TypeName = "CodeSystemInfo")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSVAPI")]
     public class CodeSystemInfo
     {
         public CodeSystemIdAndVersions codeSystem;
@@ -46,7 +46,7 @@ namespace MinoTia.EVS.CTSVAPI
     }
 
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSVAPI", TypeName = "ConceptProperty")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSVAPI")]
     public class ConceptProperty
     {
         public string property_code;
@@ -59,7 +59,7 @@ namespace MinoTia.EVS.CTSVAPI
     }
 
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSVAPI", TypeName = "ConceptDesignation")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSVAPI")]
     public class ConceptDesignation
     {
         public string designation;
@@ -70,7 +70,7 @@ namespace MinoTia.EVS.CTSVAPI
     }
 
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSVAPI", TypeName = "ConceptRelationship")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSVAPI")]
     public class ConceptRelationship
     {
         public ConceptId sourceConcept_id;
@@ -81,7 +81,7 @@ namespace MinoTia.EVS.CTSVAPI
     }
 
     [Serializable]
-    [XmlTypeAttribute(Namespace = "urn://MinoTia.org/CTSVAPI", TypeName = "CompleteCodedConceptDescription")]
+    [XmlType(Namespace = "urn://MinoTia.org/CTSVAPI")]
     public class CompleteCodedConceptDescription
     {
         public ConceptId concept_id;
