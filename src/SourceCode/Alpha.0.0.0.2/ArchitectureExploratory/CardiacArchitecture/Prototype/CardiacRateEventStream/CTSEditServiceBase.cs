@@ -29,8 +29,9 @@ namespace MinoTia.EVS.CTSEdit
             {
                 _connection.Open();
                 Exec("PRAGMA foreign_keys = ON");
-                using (var schema = new StreamReader(typeof(CTSEditServiceBase).Assembly.GetManifestResourceStream("Schema.sql")))
-                    Exec(schema.ReadToEnd());
+                if (!Exists("SELECT 1 FROM sqlite_master"))
+                    using (var schema = new StreamReader(typeof(CTSEditServiceBase).Assembly.GetManifestResourceStream("Schema.sql")))
+                        Exec(schema.ReadToEnd());
                 using (var transaction = _connection.BeginTransaction())
                 {
                     try
