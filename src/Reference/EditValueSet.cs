@@ -23,6 +23,7 @@ namespace MinoTia.EVS.CTSEdit
             });
         }
 
+        // Name, expression and description take no part in an expansion.
         public void UpdateValueSet(List<ValueSetDescriptor> valueSet, List<string> definingExpression, List<string> description)
         {
             Run(null, () =>
